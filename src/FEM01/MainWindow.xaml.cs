@@ -27,6 +27,7 @@ namespace FEM01
             Sigma_Box.Text = "";
             Force_node.Text = "";
             Displacement.Text = "";
+            canvas01.Children.Clear();
             cal();
         }
         private void cal()
@@ -47,7 +48,7 @@ namespace FEM01
             double[] X = new double[50];
             double[] Y = new double[50];
             int[,] no_node_unit = new int[4, 50];
-            int[] no_constraint = new int[30];
+            int[] no_constraint = new int[100];
             int[] LD = new int[100];
             int[] kind_unit = new int[100];
             double[] E = new double[100];
@@ -57,8 +58,9 @@ namespace FEM01
             double[] P1 = new double[100];
             double[] PP = new double[100];
             // The global stiffness is stored as a 1-D skyline: row i holds only columns from its
-            // first nonzero up to the diagonal, and LD[i] is the position of that diagonal.
-            double[] K_1D = new double[1000];
+            // first nonzero up to the diagonal, and LD[i] is the position of that diagonal. At
+            // most 98 DOFs give at most 98 * 99 / 2 = 4851 entries.
+            double[] K_1D = new double[4852];
             double[,] TK = new double[6, 6];
             int[] IS = new int[7];
             double[] d_unit = new double[7];
@@ -536,9 +538,12 @@ namespace FEM01
                         //求每个节点的应力，和为了后面求平均值记录节点相加的次数
                         for (int j = 1; j <= N_node_unit; j++)
                         {
-                            SIGNODE[i - 1, IS[j]] += SIGUNIT[i - 1, mo];
-                            num_spimpose[IS[j]]++;
+                            SIGNODE[i - 1, no_node_unit[j, mo]] += SIGUNIT[i - 1, mo];
                         }
+                    }
+                    for (int j = 1; j <= N_node_unit; j++)
+                    {
+                        num_spimpose[no_node_unit[j, mo]]++;
                     }
 
                     Sigma_Box.AppendText("第" + Convert.ToString(mo) + "单元内力:" + Convert.ToString(Fee[mo, 1]) + "\t" + Convert.ToString(Fee[mo, 2]) + "\n"
@@ -610,7 +615,8 @@ namespace FEM01
                 double y3 = Y[no_node_unit[3, i]];
                 int a;
                 System.Windows.Shapes.Polygon p = new System.Windows.Shapes.Polygon();
-                a = Convert.ToByte((Math.Abs(SIGUNIT[plot, i])) / max * 255);
+                // When every element has zero for the chosen component, all are drawn dark.
+                a = max > 0 ? Convert.ToByte((Math.Abs(SIGUNIT[plot, i])) / max * 255) : 0;
                 // Positive (tensile) values are shaded red, and zero or negative values green.
                 if (SIGUNIT[plot, i] > 0)
                 {
