@@ -91,16 +91,16 @@ namespace FEM01
                     }
                 }
 
-                N_node = Convert.ToInt32(_03.Text);
-                N_unit = Convert.ToInt32(_04.Text);
-                NM = Convert.ToInt32(_05.Text);
-                N_constraint = Convert.ToInt32(_06.Text);
+                N_node = Convert.ToInt32(N_node_Box.Text);
+                N_unit = Convert.ToInt32(N_unit_Box.Text);
+                NM = Convert.ToInt32(NM_Box.Text);
+                N_constraint = Convert.ToInt32(N_constraint_Box.Text);
                 plot = Convert.ToInt32(_plot.Text);
 
                 int[] kind_unit1;
                 // Each field is a single-space-separated list. A double space or a trailing space
                 // gives an empty token, and Parse throws FormatException on it.
-                kind_unit1 = Array.ConvertAll(_07.Text.Split(' '), int.Parse);
+                kind_unit1 = Array.ConvertAll(kind_unit_Box.Text.Split(' '), int.Parse);
                 kind_unit[0] = 0;
                 for (int i = 0; i < kind_unit1.Length; i++)
                 {
@@ -108,7 +108,7 @@ namespace FEM01
                     kind_unit[i + 1] = kind_unit1[i];
                 }
                 double[] EUT;
-                EUT = Array.ConvertAll(_08.Text.Split(' '), double.Parse);
+                EUT = Array.ConvertAll(EUT_Box.Text.Split(' '), double.Parse);
                 for (int i = 0; i < EUT.Length; i++)
                 {
                     // Values come in E u t triples, one per material. For example, entry 4 gives 4
@@ -127,7 +127,7 @@ namespace FEM01
                 }
 
                 double[] XY;
-                XY = Array.ConvertAll(_09.Text.Split(' '), double.Parse);
+                XY = Array.ConvertAll(XY_Box.Text.Split(' '), double.Parse);
                 for (int i = 0; i < XY.Length; i++)
                 {
                     switch (i % 2)
@@ -142,7 +142,7 @@ namespace FEM01
                 }
 
                 int[] no_node_unit12;
-                no_node_unit12 = Array.ConvertAll(_10.Text.Split(' '), int.Parse);
+                no_node_unit12 = Array.ConvertAll(no_node_unit_Box.Text.Split(' '), int.Parse);
                 for (int i = 0; i < no_node_unit12.Length; i++)
                 {
                     // Three node numbers per element, in order. The shoelace area below is
@@ -164,7 +164,7 @@ namespace FEM01
                 }
 
                 int[] no_constrain1;
-                no_constrain1 = Array.ConvertAll(_11.Text.Split(' '), int.Parse);
+                no_constrain1 = Array.ConvertAll(no_constraint_Box.Text.Split(' '), int.Parse);
                 no_constraint[0] = 0;
                 for (int i = 0; i < no_constrain1.Length; i++)
                 {
@@ -174,7 +174,7 @@ namespace FEM01
                 }
 
                 double[] F1;
-                F1 = Array.ConvertAll(_12.Text.Split(' '), double.Parse);
+                F1 = Array.ConvertAll(P_Box.Text.Split(' '), double.Parse);
                 P[0] = 0;
                 for (int i = 0; i < F1.Length; i++)
                 {
