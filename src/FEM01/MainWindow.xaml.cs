@@ -194,8 +194,8 @@ namespace FEM01
                 double[,] B = new double[N_DOF_node + 1, N_node_unit * N_DOF_node + 1];
                 double[,] U = new double[N_node_unit * N_DOF_node + 1, N_DOF_node + 1];
                 double[,] u1 = new double[N_DOF_node + 1, N_DOF_node + 1];
-                double unit;
-                int we = kind_unit[i];
+                double area;
+                int material = kind_unit[i];
 
                 for (int p = 0; p < N_DOF_node + 1; p++)
                 {
@@ -214,9 +214,9 @@ namespace FEM01
                 b[2] = X[no_node_unit[1, i]] - X[no_node_unit[3, i]];
                 a[3] = Y[no_node_unit[1, i]] - Y[no_node_unit[2, i]];
                 b[3] = X[no_node_unit[2, i]] - X[no_node_unit[1, i]];
-                // unit is the signed triangle area by the shoelace formula. For example, nodes
+                // area is signed and comes from the shoelace formula. For example, nodes
                 // (0,0), (1,0), (0,1) give 0.5.
-                unit = 0.5 * (X[no_node_unit[2, i]] * Y[no_node_unit[3, i]] - X[no_node_unit[3, i]] * Y[no_node_unit[2, i]] + X[no_node_unit[3, i]] * Y[no_node_unit[1, i]] - X[no_node_unit[1, i]] * Y[no_node_unit[3, i]] + X[no_node_unit[1, i]] * Y[no_node_unit[2, i]] - X[no_node_unit[2, i]] * Y[no_node_unit[1, i]]);
+                area = 0.5 * (X[no_node_unit[2, i]] * Y[no_node_unit[3, i]] - X[no_node_unit[3, i]] * Y[no_node_unit[2, i]] + X[no_node_unit[3, i]] * Y[no_node_unit[1, i]] - X[no_node_unit[1, i]] * Y[no_node_unit[3, i]] + X[no_node_unit[1, i]] * Y[no_node_unit[2, i]] - X[no_node_unit[2, i]] * Y[no_node_unit[1, i]]);
 
                 //L限制平面应力状态
                 B[0, 0] = a[1];
@@ -241,14 +241,14 @@ namespace FEM01
                 // This is the plane-stress elasticity matrix without its E / (1 - u^2) factor,
                 // which is applied in the two scaling loops.
                 u1[0, 0] = 1;
-                u1[0, 1] = u[we];
+                u1[0, 1] = u[material];
                 u1[0, 2] = 0;
-                u1[1, 0] = u[we];
+                u1[1, 0] = u[material];
                 u1[1, 1] = 1;
                 u1[1, 2] = 0;
                 u1[2, 0] = 0;
                 u1[2, 1] = 0;
-                u1[2, 2] = (1 - u[we]) / 2;
+                u1[2, 2] = (1 - u[material]) / 2;
 
                 for (int j = 0; j < N_node_unit * N_DOF_node; j++)
                 {
@@ -280,7 +280,7 @@ namespace FEM01
                         // DB becomes the stress matrix D * B / (2A), which maps the six element
                         // displacements to sigma x, sigma y and tau xy. InternalForce reads it
                         // right after each StiffnessMatrix_unit call, so the call order matters.
-                        DB[j, k] = DB[j, k] * E[we] / (2 * unit * (1 - Math.Pow(u[we], 2)));
+                        DB[j, k] = DB[j, k] * E[material] / (2 * area * (1 - Math.Pow(u[material], 2)));
                     }
                 }
 
@@ -302,7 +302,7 @@ namespace FEM01
                     {
                         // The factor t E / (4A(1 - u^2)) turns B^T D' B into t * A * B^T D B /
                         // (2A)^2, which is the element stiffness.
-                        TK[j, k] = t[we] * E[we] * TK[j, k] / (4 * unit * (1 - Math.Pow(u[we], 2)));
+                        TK[j, k] = t[material] * E[material] * TK[j, k] / (4 * area * (1 - Math.Pow(u[material], 2)));
                     }
                 }
             }
