@@ -64,11 +64,11 @@ namespace FEM01
             double[,] TK = new double[6, 6];
             int[] IS = new int[7];
             double[] d_unit = new double[7];
-            double[,] Fee = new double[50, 7];
+            double[,] F_unit = new double[50, 7];
             double[,] DB = new double[3, 6];
             double[,] SIGNODE = new double[3, 100];
             double[,] SIGUNIT = new double[3, 100];
-            int[] num_spimpose = new int[100];
+            int[] num_superimpose = new int[100];
 
             //扫描数据
             void Scan()
@@ -83,7 +83,7 @@ namespace FEM01
                 for (int i = 0; i < 100; i++)
                 {
                     //每节点的累计叠加次数初始化
-                    num_spimpose[i] = 0;
+                    num_superimpose[i] = 0;
                     //每节点应力初始化
                     for (int j = 0; j < N_DOF_node + 1; j++)
                     {
@@ -515,12 +515,12 @@ namespace FEM01
                     //计算节点力
                     for (int i = 1; i <= N_DOF_node * N_node_unit; i++)
                     {
-                        Fee[mo, i] = 0;
+                        F_unit[mo, i] = 0;
                         for (int j = 1; j <= N_DOF_node * N_node_unit; j++)
                         {
                             // These are element nodal forces TK * d in global DOF order x1 y1 x2
                             // y2 x3 y3.
-                            Fee[mo, i] += TK[i - 1, j - 1] * d_unit[j];
+                            F_unit[mo, i] += TK[i - 1, j - 1] * d_unit[j];
                         }
                     }
 
@@ -543,17 +543,17 @@ namespace FEM01
                     }
                     for (int j = 1; j <= N_node_unit; j++)
                     {
-                        num_spimpose[no_node_unit[j, mo]]++;
+                        num_superimpose[no_node_unit[j, mo]]++;
                     }
 
-                    Sigma_Box.AppendText("第" + Convert.ToString(mo) + "单元内力:" + Convert.ToString(Fee[mo, 1]) + "\t" + Convert.ToString(Fee[mo, 2]) + "\n"
-                         + Convert.ToString(Fee[mo, 3]) + "\t" + Convert.ToString(Fee[mo, 4]) + "\n" + Convert.ToString(Fee[mo, 5]) + "\t" + Convert.ToString(Fee[mo, 6])
+                    Sigma_Box.AppendText("第" + Convert.ToString(mo) + "单元内力:" + Convert.ToString(F_unit[mo, 1]) + "\t" + Convert.ToString(F_unit[mo, 2]) + "\n"
+                         + Convert.ToString(F_unit[mo, 3]) + "\t" + Convert.ToString(F_unit[mo, 4]) + "\n" + Convert.ToString(F_unit[mo, 5]) + "\t" + Convert.ToString(F_unit[mo, 6])
                          + "\n" + "x,y向正应力: " + Convert.ToString(SIGUNIT[0, mo]) + "\n" + Convert.ToString(SIGUNIT[1, mo]) + "\n");
                     for (int i = 1; i <= N_DOF_node * N_node_unit; i++)
                     {
                         // Summed element forces at a DOF equal the applied load there plus any
                         // reaction.
-                        PP[IS[i]] += Fee[mo, i];
+                        PP[IS[i]] += F_unit[mo, i];
                     }
                 }
                 for (int i = 1; i <= N_DOF_node * N_node; i++)
@@ -578,7 +578,7 @@ namespace FEM01
                 {
                     for (int j = 0; j < 3; j++)
                     {
-                        SIGNODE[j, i] /= num_spimpose[i];
+                        SIGNODE[j, i] /= num_superimpose[i];
                     }
                 }
             }
