@@ -365,7 +365,6 @@ namespace FEM01
             void StructureMatrix()
             {
                 FLd();
-                double xt;
                 for (int i = 1; i <= N_unit; i++)
                 {
                     StiffnessMatrix_unit(i);
@@ -379,14 +378,7 @@ namespace FEM01
                             // 9, entry (5,2) is at index 6.
                             if (IS[j] - IS[k] >= 0)
                             {
-
-                                int i1 = IS[j];
-                                int i2 = LD[i1];
-                                int i3 = i1 - IS[k];
-                                int yl = i2 - i3;
-                                xt = K_1D[yl];
-                                xt = xt + TK[j - 1, k - 1];
-                                K_1D[yl] = xt;
+                                K_1D[LD[IS[j]] - (IS[j] - IS[k])] += TK[j - 1, k - 1];
                             }
                         }
                     }
@@ -402,7 +394,7 @@ namespace FEM01
                 }
             }
 
-            ///解方程
+            //解方程
             void Cholesky(int n, double[] a, double[] x)
             {
                 // This is an in-place LDL^T factorisation and solve on the skyline. On return, a
@@ -606,17 +598,14 @@ namespace FEM01
             void Draw(int i, double max)
             {
                 double x1 = X[no_node_unit[1, i]];
-                double x2;
-                double x3;
                 double y1 = Y[no_node_unit[1, i]];
-                x2 = X[no_node_unit[2, i]];
+                double x2 = X[no_node_unit[2, i]];
                 double y2 = Y[no_node_unit[2, i]];
-                x3 = X[no_node_unit[3, i]];
+                double x3 = X[no_node_unit[3, i]];
                 double y3 = Y[no_node_unit[3, i]];
-                int a;
                 System.Windows.Shapes.Polygon p = new System.Windows.Shapes.Polygon();
                 // When every element has zero for the chosen component, all are drawn dark.
-                a = max > 0 ? Convert.ToByte((Math.Abs(SIGUNIT[plot, i])) / max * 255) : 0;
+                int a = max > 0 ? Convert.ToByte(Math.Abs(SIGUNIT[plot, i]) / max * 255) : 0;
                 // Positive (tensile) values are shaded red, and zero or negative values green.
                 if (SIGUNIT[plot, i] > 0)
                 {
