@@ -517,10 +517,10 @@ namespace FEM01
                     }
 
                     //计算单元应力和节点应力
-                    for (int i = 1; i <= 3; i++)
+                    for (int i = 1; i <= N_DOF_node + 1; i++)
                     {
                         SIGUNIT[i - 1, mo] = 0;
-                        for (int j = 1; j <= 6; j++)
+                        for (int j = 1; j <= N_DOF_node * N_node_unit; j++)
                         {
                             // The stress is constant over a linear triangle, so there is one value
                             // per element. Component 0 is sigma x, 1 is sigma y, 2 is tau xy.
@@ -568,7 +568,7 @@ namespace FEM01
             {
                 for (int i = 1; i <= N_node; i++)
                 {
-                    for (int j = 0; j < 3; j++)
+                    for (int j = 0; j < N_DOF_node + 1; j++)
                     {
                         SIGNODE[j, i] /= num_superimpose[i];
                     }
