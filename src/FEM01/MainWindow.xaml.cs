@@ -24,10 +24,7 @@ namespace FEM01
         }
         private void Calculate_Click(object sender, RoutedEventArgs e)
         {
-            Sigma_Box.Text = "";
-            Force_node.Text = "";
-            Displacement.Text = "";
-            canvas01.Children.Clear();
+            Reset_Click(sender, e);
             cal();
         }
         private void cal()
